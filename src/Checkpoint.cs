@@ -158,7 +158,6 @@ public class Checkpoint : MonoBehaviour
             t -= Time.deltaTime;
 
             yield return null;
-            fading = false;
         }
 
         var col = shadowMaterial.color;

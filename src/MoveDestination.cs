@@ -140,7 +140,6 @@ public class MoveDestination : MonoBehaviour
             shadowMaterial.color = c;
             t -= Time.deltaTime;
             yield return null;
-            fading = false;
         }
         
         Color d = shadowMaterial.color;

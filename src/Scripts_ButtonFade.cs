@@ -7,9 +7,9 @@ public class Scripts_ButtonFade : MonoBehaviour
 {
 
     //Variables, assigns, and inits
-    private GameObject objectToFade;
-    private float fadeSpeed = 0f;
-    private bool willfade = false;
+    [SerializeField] private GameObject objectToFade;
+    [SerializeField] private float fadeSpeed = 0f;
+    [SerializeField] private bool willfade = false;
     private float objAlpha;
     private Renderer rend;
 

@@ -13,9 +13,9 @@ public class Scripts_ZoneEntered : MonoBehaviour
     private float fadeTime = 0;
     private float fadeSpeed = 0;
     public bool hasEntered = false;
-    private GameObject roomLight;
-    private string zoneDescription = string.Empty;
-    private Texture2D textureToDisplay;
+    [SerializeField] private GameObject roomLight;
+    [SerializeField] private string zoneDescription = string.Empty;
+    [SerializeField] private Texture2D textureToDisplay;
     private Color color;
     private string root = string.Empty;
     private string lorem = "Lorem ipsum dolor sit amet, consectetur adipisicing elit. Voluptate quo laudantium, recusandae sint, magni repudiandae architecto excepturi dolore minus, eius cum";

@@ -3,8 +3,8 @@ using UnityEngine;
 public class Scripts_Zone_Fade : MonoBehaviour
 {
     //Variables
-    private float fadeSpeed = 0f;
-    private GameObject residentZone;
+    [SerializeField] private float fadeSpeed = 0f;
+    [SerializeField] private GameObject residentZone;
     private float objAlpha;
     private Renderer rend;
 

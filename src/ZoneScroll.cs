@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The scroll under the minimap that names the zone the player is in.
+/// </summary>
+public class ZoneScroll : MonoBehaviour
+{
+    public void setZone(string zoneName)
+    {
+        GetComponentInChildren<Text>().text = zoneName;
+    }
+}
