@@ -138,7 +138,7 @@ namespace Example
             TourCheckpoint("Gate Tower", gate, 6f, -6f, "Gate", "", false);
             Obj("Gate Marker", gate);
             TourCheckpoint("Courtyard Checkpoint", checkpoints, 0f, 20f, "Courtyard", "Captives' Courtyard", true);
-            TourCheckpoint("Hall Checkpoint", checkpoints, 0f, 25f, "Governor's Hall", "", true);
+            TourCheckpoint("Hall Checkpoint", checkpoints, 0f, 32f, "Governor's Hall", "", true);
 
             // The visit cameras, the chapel's lerping toward its viewpoint.
             GameObject visitCameras = Obj("VisitCameras", null);

@@ -185,6 +185,11 @@ namespace UnityEngine
 
     public class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; } = 1f;
+        float groupAlpha = 1f;
+
+        /// <summary>
+        /// Kept within 0 to 1.
+        /// </summary>
+        public float alpha { get { return groupAlpha; } set { groupAlpha = Mathf.Clamp01(value); } }
     }
 }

@@ -209,11 +209,11 @@ namespace UnityEngine
             return components.OfType<T>().ToArray();
         }
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             foreach (GameObject go in Engine.Subtree(this))
             {
-                if (!go.activeInHierarchy) continue;
+                if (!go.activeInHierarchy && !includeInactive) continue;
                 T t = go.GetComponent<T>();
                 if (t != null) return t;
             }
@@ -278,7 +278,7 @@ namespace UnityEngine
         public override string name { get { return go.name; } set { go.name = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 
         /// <summary>
         /// Per-frame work of the stand-in's own components (Animator, NavMeshAgent), after Update.
