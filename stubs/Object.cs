@@ -402,8 +402,6 @@ namespace UnityEngine
             }
         }
 
-        public Transform GetChild(int index) { return children[index]; }
-
         /// <summary>
         /// Finds inactive children too; a path descends one level a name.
         /// </summary>

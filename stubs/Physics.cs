@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     [Flags]
     public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
@@ -93,7 +93,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public Vector3 moveDirection { get; internal set; }
     }
 
     /// <summary>
@@ -168,7 +167,7 @@ namespace UnityEngine
                     Bounds b = blocker.bounds;
                     Vector3 point = transform.position + center;
                     for (int a = 0; a < 3; a++) point[a] = Mathf.Clamp(point[a], b.min[a], b.max[a]);
-                    hits.Add(new ControllerColliderHit { collider = blocker, point = point, moveDirection = motion.normalized });
+                    hits.Add(new ControllerColliderHit { collider = blocker, point = point });
                 }
             }
             foreach (ControllerColliderHit hit in hits) Engine.SendMessage(gameObject, "OnControllerColliderHit", hit);
@@ -182,25 +181,22 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
-        public float mass { get; set; } = 1f;
         public float drag { get; set; }
         public Vector3 velocity { get; set; }
 
         /// <summary>
-        /// Changes velocity only; the stand-in has no torque.
+        /// Changes velocity only, of a body of mass 1; the stand-in has no torque.
         /// </summary>
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
         {
-            velocity += mode == ForceMode.Impulse ? force / mass : force * Time.fixedDeltaTime / mass;
+            velocity += mode == ForceMode.Impulse ? force : force * Time.fixedDeltaTime;
         }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform { get { return collider ? collider.transform : null; } }
     }
 
@@ -262,7 +258,7 @@ namespace UnityEngine
                 found = true;
                 Vector3 normal = Vector3.zero;
                 normal[entryAxis] = dir[entryAxis] > 0f ? -1f : 1f;
-                hitInfo = new RaycastHit { collider = c, distance = near, point = origin + dir * near - normal * radius, normal = normal };
+                hitInfo = new RaycastHit { collider = c, normal = normal };
             }
             return found;
         }

@@ -67,17 +67,17 @@ namespace Tests
             Run("wait 2");
             Assert.Equal(3, ghosts.childCount);
             Assert.Equal(0f, shadow.color.a);
-            Transform copy = ghosts.GetChild(2);
+            Transform copy = ghosts.Cast<Transform>().Last();
             Assert.True(copy.gameObject.activeSelf);
             Assert.NotSame(Find("Ghost Template/Particle System"), copy.Find("Particle System").gameObject);
             copy.position += Vector3.up;
-            Assert.Equal(0f, ghosts.GetChild(0).position.y);
+            Assert.Equal(0f, Position("Ghost 1").y);
 
             Run("wait 2");
             Assert.Equal(3, ghosts.childCount);
             Run("press G", "wait 2");
             Assert.Equal(4, ghosts.childCount);
-            Assert.True(ghosts.GetChild(3).Find("Particle System").GetComponent<ParticleSystem>().emission.enabled);
+            Assert.True(ghosts.Cast<Transform>().Last().Find("Particle System").GetComponent<ParticleSystem>().emission.enabled);
         }
 
         [Fact]

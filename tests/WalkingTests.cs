@@ -91,7 +91,7 @@ namespace Tests
             Assert.InRange(sound.pitch, 0.9f, 1.2f);
 
             Run("press Fire1", "wait 0.3", "press Fire1", "wait 1");
-            Assert.Equal(0f, Mathf.Clamp(Yaw("Door") % 359.5f, 0f, 1f), 1);
+            Assert.True(Vector3.Angle(Find("Door").transform.forward, Vector3.forward) < 1f);
             Assert.Equal(2, sound.playCount);
         }
 
