@@ -147,14 +147,9 @@ namespace Example
             CameraLerp lerp = Add<CameraLerp>(chapelCamera.gameObject);
             GameObject viewpoint = Obj("Chapel Viewpoint", null, 14f, 4f, 36f, 30f);
 
-            GameObject center = Obj("MenuCamCenter", null, 0f, 0f, 10f);
-            GameObject menuCameraObject = Obj("Menu Camera", center, 0f, 15f, -30f);
-            menuCameraObject.transform.localRotation = Quaternion.Euler(20f, 0f, 0f);
-            Camera menuCamera = Add<Camera>(menuCameraObject);
-            menuCamera.depth = 5f;
-
             // The UI: the menu, the minimap, the tour's and the visit's controls.
-            MainMenu menu = Menu(player, loader, false, menuCamera);
+            MainMenu menu = Menu(loader, false, 10f);
+            Camera menuCamera = menu.mainMenuCamera;
             GameObject canvas = menu.gameObject;
             SwitchCams switchCams = Add<SwitchCams>(canvas);
             switchCams.mainCamera = menuCamera;
@@ -298,15 +293,19 @@ namespace Example
         }
 
         /// <summary>
-        /// UI/GameCanvas with MainMenu, its Menu/Panel (Background, Buttons with Controls,
+        /// The menu camera under MenuCamCenter, and UI/GameCanvas with MainMenu, its Menu/Panel (Background, Buttons with Controls,
         /// Instructions, Quit and Time), the hidden Explore and Visit panels and the Controls overlay.
         /// </summary>
-        internal static MainMenu Menu(FirstPersonController player, SceneLoader loader, bool governorsRoom, Camera menuCamera)
+        internal static MainMenu Menu(SceneLoader loader, bool governorsRoom, float z)
         {
+            GameObject center = Obj("MenuCamCenter", null, 0f, 0f, z);
+            GameObject menuCamera = Obj("Menu Camera", center, 0f, 15f, -30f);
+            menuCamera.transform.localRotation = Quaternion.Euler(20f, 0f, 0f);
             GameObject canvas = Ui("GameCanvas", Ui("UI", null));
             MainMenu menu = Add<MainMenu>(canvas);
             menu.IsGovernorsRoom = governorsRoom;
-            menu.mainMenuCamera = menuCamera;
+            menu.mainMenuCamera = Add<Camera>(menuCamera);
+            menu.mainMenuCamera.depth = 5f;
             GameObject menuParent = Ui("Menu", canvas);
             GameObject panel = Ui("Panel", menuParent);
             Ui("Background", panel);

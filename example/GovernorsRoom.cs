@@ -13,9 +13,9 @@ namespace Example
         {
             Box(Obj("Floor", null, 0f, -0.5f, 0f), 40f, 1f, 40f);
             SceneLoader loader = Castle.Loader();
-            FirstPersonController player = Castle.Player(0f, 0f);
+            Castle.Player(0f, 0f);
             Castle.GovDoor(0f, 3f);
-            MainMenu menu = Castle.Menu(player, loader, true, null);
+            Castle.Menu(loader, true, 0f);
         }
     }
 }
