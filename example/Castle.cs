@@ -177,6 +177,7 @@ namespace Example
             Button("FloorDown", minimapPanel, floor2.decreaseFloor);
 
             Button pause = Button("PauseTourButton", canvas, tour.ToggleTourPause);
+            Hover(pause, menu);
             pause.GetComponent<Image>().sprite = tour.pauseImage;
             tour.pauseTourButton = pause.gameObject;
             Button("TourTime", canvas, () => loader.ToggleTimePeriod(false),
@@ -208,12 +209,7 @@ namespace Example
             DynamicTextBox textBox = Add<DynamicTextBox>(canvas);
             textBox.TextBox = infoBox;
             textBox.InfoTextObject = infoText;
-            Button toggleInfo = Button("ToggleInfo", visitUi, boxToggle.ToggleImageComponent, textToggle.ToggleTextMeshProUGUIComponent);
-            EventTrigger hover = Add<EventTrigger>(toggleInfo.gameObject);
-            hover.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerEnter });
-            hover.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerExit });
-            hover.triggers[0].callback.AddListener(() => menu.SetHoveringOverButton(true));
-            hover.triggers[1].callback.AddListener(() => menu.SetHoveringOverButton(false));
+            Hover(Button("ToggleInfo", visitUi, boxToggle.ToggleImageComponent, textToggle.ToggleTextMeshProUGUIComponent), menu);
 
             GameObject visitButtons = visitPanel.transform.Find("Buttons").gameObject;
             VisitButton("Courtyard", visitButtons, courtyardCamera, menu, switchCams, textBox, null);
@@ -323,6 +319,19 @@ namespace Example
             Ui("Visit Foreground Panel", menuParent, false);
             Ui("Controls", menuParent);
             return menu;
+        }
+
+        /// <summary>
+        /// The pointer entering and leaving the button tells the menu, which tells the current
+        /// camera's ControlCam.
+        /// </summary>
+        static void Hover(Button button, MainMenu menu)
+        {
+            EventTrigger hover = Add<EventTrigger>(button.gameObject);
+            hover.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerEnter });
+            hover.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerExit });
+            hover.triggers[0].callback.AddListener(() => menu.SetHoveringOverButton(true));
+            hover.triggers[1].callback.AddListener(() => menu.SetHoveringOverButton(false));
         }
 
         static Scripts_MapFollowScript MapCamera(string name, float height, bool isMainMap, GameObject player, GameObject tracker)

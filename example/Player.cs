@@ -47,6 +47,19 @@ namespace Example
         {
             string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             string argument = words.Length > 1 ? string.Join(" ", words.Skip(1)) : null;
+            try
+            {
+                return Command(words, argument, line);
+            }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine("cannot run: " + line);
+                return true;
+            }
+        }
+
+        bool Command(string[] words, string argument, string line)
+        {
             switch (words.FirstOrDefault())
             {
                 case null:
