@@ -156,14 +156,11 @@ namespace Example
             switchCams.VisitCameras = visitCameras;
 
             Transform buttons = menu.transform.Find("Menu/Panel/Buttons");
-            GameObject explorePanel = menu.transform.Find("Menu/Explore Panel").gameObject;
             GameObject visitPanel = menu.transform.Find("Menu/Visit Panel").gameObject;
             GameObject visitBack = menu.transform.Find("Menu/Visit Background Panel").gameObject;
             GameObject visitFront = menu.transform.Find("Menu/Visit Foreground Panel").gameObject;
-            Button("Explore", buttons.gameObject, () => explorePanel.SetActive(true));
             Button("Visit", buttons.gameObject, () => visitPanel.SetActive(true), () => visitBack.SetActive(true), () => visitFront.SetActive(true));
-            GameObject exploreButtons = explorePanel.transform.Find("Buttons").gameObject;
-            Button("Walk", exploreButtons, () => menu.setVisible(false));
+            GameObject exploreButtons = menu.transform.Find("Menu/Explore Panel/Buttons").gameObject;
             Button("Tour", exploreButtons, () => menu.setTourVisible(false), tour.startVirtualTour);
             Button("GovRoom", exploreButtons, () => loader.LoadLevel(1));
 
@@ -290,7 +287,7 @@ namespace Example
 
         /// <summary>
         /// The menu camera under MenuCamCenter, and UI/GameCanvas with MainMenu, its Menu/Panel (Background, Buttons with Controls,
-        /// Instructions, Quit and Time), the hidden Explore and Visit panels and the Controls overlay.
+        /// Instructions, Quit, Time and Explore), the hidden Explore panel with Walk, the hidden Visit panels and the Controls overlay.
         /// </summary>
         internal static MainMenu Menu(SceneLoader loader, bool governorsRoom, float z)
         {
@@ -313,7 +310,9 @@ namespace Example
             time.GetComponent<Image>().sprite = loader.backInTimeSprite;
             loader.timeButton = time;
             loader.MenuPanel = panel;
-            Ui("Buttons", Ui("Explore Panel", menuParent, false));
+            GameObject explorePanel = Ui("Explore Panel", menuParent, false);
+            Button("Explore", buttons, () => explorePanel.SetActive(true));
+            Button("Walk", Ui("Buttons", explorePanel), () => menu.setVisible(false));
             Ui("Buttons", Ui("Visit Panel", menuParent, false));
             Ui("Visit Background Panel", menuParent, false);
             Ui("Visit Foreground Panel", menuParent, false);

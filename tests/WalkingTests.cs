@@ -143,6 +143,14 @@ namespace Tests
             loader.LoadLevel(0);
             Run("wait 1.2");
             Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+
+            Run("wait 0.3", "press Escape");
+            Assert.True(Get<MainMenu>("GameCanvas").visible);
+            Run("click Explore", "click Walk");
+            Assert.True(Active("Player"));
+            Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+            Assert.False(Cursor.visible);
+            Assert.Equal("PlayerCamera", Camera.main.name);
         }
     }
 }
