@@ -23,7 +23,7 @@ namespace Example
         {
             Box(Obj("Floor", null, 0f, -0.5f, 0f), 200f, 1f, 200f);
             // Created before the UI, so its Start finds the Player before MainMenu's Start hides it.
-            Add<CompassManager>(Obj("Compass", null));
+            Obj("Compass", null).AddComponent<CompassManager>();
             SceneLoader loader = Loader();
             FirstPersonController player = Player(0f, 0f);
 
@@ -33,20 +33,20 @@ namespace Example
             Box(panel, 0.2f, 2f, 1.5f);
             panel.tag = "Door";
             panel.layer = 9;
-            Add<Door>(door);
+            door.AddComponent<Door>();
             GameObject audio = Obj("Audio", door);
-            Add<AudioSource>(audio);
-            Add<AudioPlayer>(audio).m_arrClips = new[] { Art<AudioClip>("door creak") };
+            audio.AddComponent<AudioSource>();
+            audio.AddComponent<AudioPlayer>().m_arrClips = new[] { Art<AudioClip>("door creak") };
 
             GameObject ladder = Obj("Ladder", null, -3.5f, 2.5f, 0f);
             Box(ladder, 1f, 5f, 2f);
-            Add<ClimbLadder>(ladder);
+            ladder.AddComponent<ClimbLadder>();
             Obj("top", ladder, 0f, 1.5f, 0f);
             Box(Obj("Ladder Wall", null, -4.5f, 5f, 0f), 1f, 10f, 4f);
 
             GameObject crate = Obj("Crate", null, 0f, 0.5f, -3f);
             Box(crate, 1f, 1f, 1f);
-            Add<Rigidbody>(crate).drag = 2f;
+            crate.AddComponent<Rigidbody>().drag = 2f;
             GovDoor(0f, -4.5f);
 
             // Waypoints and the objective arrow.
@@ -59,18 +59,18 @@ namespace Example
                 foreach (Vector3 p in floors[f])
                 {
                     GameObject w = Obj("Waypoint " + (f + 1) + "." + floor.transform.childCount, floor, p.x, p.y, p.z);
-                    Add<Waypoint>(w).floor = f + 1;
+                    w.AddComponent<Waypoint>().floor = f + 1;
                     firstWaypoint = firstWaypoint ?? w;
                 }
             }
             GameObject arrowObject = Obj("Objective Arrow", null);
             Mesh("Arrow Mesh", arrowObject, Material("Arrow", 1f));
-            ObjectiveArrow arrow = Add<ObjectiveArrow>(arrowObject);
+            ObjectiveArrow arrow = arrowObject.AddComponent<ObjectiveArrow>();
             arrow.player = player.gameObject;
             arrow.playerCamera = player.PlayerCamera;
             arrow.currentObjective = firstWaypoint;
             arrow.currentFloor = 1;
-            ObjectiveArrowActivate activate = Add<ObjectiveArrowActivate>(player.gameObject);
+            ObjectiveArrowActivate activate = player.gameObject.AddComponent<ObjectiveArrowActivate>();
             activate.objectiveArrow = arrowObject;
             activate.currentObjective = firstWaypoint;
 
@@ -78,7 +78,7 @@ namespace Example
             GameObject tracker = Obj("Tracker Arrow", null, 0f, 40f, 0f);
             Scripts_MapFollowScript minimap = MapCamera("Minimap Camera", 50f, false, player.gameObject, tracker);
             Scripts_MapFollowScript bigMap = MapCamera("Main Map Camera", 80f, true, player.gameObject, tracker);
-            Add<Camera>(Obj("Minimap Camera Menu", null, 0f, 60f, 0f)).depth = -10f;
+            Obj("Minimap Camera Menu", null, 0f, 60f, 0f).AddComponent<Camera>().depth = -10f;
             Scripts_SwitchMinimap floor2 = FloorTrigger(2, 14f, minimap, bigMap, arrowObject);
             FloorTrigger(3, 34f, minimap, bigMap, arrowObject);
             FloorTrigger(1, 38f, minimap, bigMap, arrowObject);
@@ -89,11 +89,11 @@ namespace Example
             // The lit zone with its description, its sign and two fading buttons.
             GameObject hall = Obj("Hall Zone", null, 0f, 2f, 28f);
             Box(hall, 6f, 8f, 4f, true);
-            Scripts_ZoneEntered entered = Add<Scripts_ZoneEntered>(hall);
-            Set(entered, "roomLight", Add<Light>(Obj("Room Light", hall, 0f, 2f, 0f)).gameObject);
+            Scripts_ZoneEntered entered = hall.AddComponent<Scripts_ZoneEntered>();
+            Set(entered, "roomLight", Obj("Room Light", hall, 0f, 2f, 0f).AddComponent<Light>().gameObject);
             Set(entered, "zoneDescription", "The governor's hall, where the council met.");
             Set(entered, "textureToDisplay", new Texture2D(64, 64) { name = "hall plan" });
-            Scripts_Zone_Fade sign = Add<Scripts_Zone_Fade>(Mesh("Hall Sign", null, Material("Sign", 0f), 3f, 2f, 28f).gameObject);
+            Scripts_Zone_Fade sign = Mesh("Hall Sign", null, Material("Sign", 0f), 3f, 2f, 28f).gameObject.AddComponent<Scripts_Zone_Fade>();
             Set(sign, "fadeSpeed", 0.02f);
             Set(sign, "residentZone", hall);
             ButtonFade("Fading Button", 5f, 1f, true);
@@ -107,11 +107,11 @@ namespace Example
             GameObject template = Ghost("Ghost Template", null, shadow, 0f);
             template.SetActive(false);
             GameObject vision = Obj("Ghost Vision", null);
-            GhostVision ghostVision = Add<GhostVision>(vision);
+            GhostVision ghostVision = vision.AddComponent<GhostVision>();
             ghostVision.ghosts = ghosts;
             ghostVision.shadowMaterial = shadow;
             ghostVision.player = player.gameObject;
-            SpawnGhost spawner = Add<SpawnGhost>(Obj("Ghost Spawner", null, 12f, 0f, -12f));
+            SpawnGhost spawner = Obj("Ghost Spawner", null, 12f, 0f, -12f).AddComponent<SpawnGhost>();
             spawner.objectToCopy = template;
             spawner.parent = ghosts;
             spawner.spawnTime = 2;
@@ -123,11 +123,11 @@ namespace Example
             // The tour camera and its checkpoints, in hierarchy order.
             GameObject tourCamera = Obj("Tour Camera", null, 0f, 3f, 0f);
             tourCamera.tag = "TourCamera";
-            Add<Camera>(tourCamera).depth = 0f;
+            tourCamera.AddComponent<Camera>().depth = 0f;
             Box(tourCamera, 1f, 1f, 1f, true);
-            Add<Rigidbody>(tourCamera).isKinematic = true;
-            Add<ControlCam>(tourCamera).enabled = false;
-            TourCameraManager tour = Add<TourCameraManager>(tourCamera);
+            tourCamera.AddComponent<Rigidbody>().isKinematic = true;
+            tourCamera.AddComponent<ControlCam>().enabled = false;
+            TourCameraManager tour = tourCamera.AddComponent<TourCameraManager>();
             tour.tourCamera = tourCamera;
             tour.timePeriodController = loader.gameObject;
             tour.pauseImage = Art<Sprite>("pause");
@@ -144,14 +144,14 @@ namespace Example
             GameObject visitCameras = Obj("VisitCameras", null);
             Camera courtyardCamera = VisitCamera("Courtyard Camera", visitCameras, 0f, 12f);
             Camera chapelCamera = VisitCamera("Chapel Camera", visitCameras, 10f, 30f);
-            CameraLerp lerp = Add<CameraLerp>(chapelCamera.gameObject);
+            CameraLerp lerp = chapelCamera.gameObject.AddComponent<CameraLerp>();
             GameObject viewpoint = Obj("Chapel Viewpoint", null, 14f, 4f, 36f, 30f);
 
             // The UI: the menu, the minimap, the tour's and the visit's controls.
             MainMenu menu = Menu(loader, false, 10f);
             Camera menuCamera = menu.mainMenuCamera;
             GameObject canvas = menu.gameObject;
-            SwitchCams switchCams = Add<SwitchCams>(canvas);
+            SwitchCams switchCams = canvas.AddComponent<SwitchCams>();
             switchCams.mainCamera = menuCamera;
             switchCams.VisitCameras = visitCameras;
 
@@ -166,7 +166,7 @@ namespace Example
 
             GameObject minimapPanel = Ui("Minimap", canvas);
             GameObject scroll = Ui("ScrollImage", minimapPanel);
-            Add<ZoneScroll>(scroll);
+            scroll.AddComponent<ZoneScroll>();
             Label("ZoneText", scroll, "");
             Ui("Minimap Image", minimapPanel).AddComponent<RawImage>();
             loader.map = Label("Time Label", minimapPanel, "Present Day").gameObject;
@@ -180,30 +180,30 @@ namespace Example
             Button("TourTime", canvas, () => loader.ToggleTimePeriod(false),
                 () => tour.setTimePeriod(GameObject.Find("Meshes_old_day") ? "1729" : "Present"));
             GameObject title = Ui("Title Panel", canvas);
-            Add<CanvasGroup>(title).alpha = 0f;
+            title.AddComponent<CanvasGroup>().alpha = 0f;
             Label("Title", title, "");
             tour.titlePanel = title;
 
             GameObject information = Ui("Information Panel", canvas);
-            Image informationImage = Add<Image>(information);
+            Image informationImage = information.AddComponent<Image>();
             informationImage.enabled = false;
             informationImage.color = new Color(0f, 0f, 0f, 0f);
-            TextMeshProUGUI informationText = Add<TextMeshProUGUI>(Ui("InformationText", information));
+            TextMeshProUGUI informationText = Ui("InformationText", information).AddComponent<TextMeshProUGUI>();
             informationText.enabled = false;
             informationText.color = new Color(1f, 1f, 1f, 0f);
 
             GameObject visitUi = Ui("VisitUIElementsPanel", canvas, false);
             menu.VisitUIElementsPanel = visitUi;
             GameObject infoBox = Ui("DynamicTextBox", visitUi);
-            Add<Image>(infoBox);
-            Add<LayoutElement>(infoBox);
-            ToggleImage boxToggle = Add<ToggleImage>(infoBox);
+            infoBox.AddComponent<Image>();
+            infoBox.AddComponent<LayoutElement>();
+            ToggleImage boxToggle = infoBox.AddComponent<ToggleImage>();
             GameObject infoText = Ui("InfoText", infoBox);
             ((RectTransform)infoText.transform).sizeDelta = new Vector2(400f, 100f);
-            Add<TextMeshProUGUI>(infoText).fontSize = 20f;
-            ToggleImage textToggle = Add<ToggleImage>(infoText);
+            infoText.AddComponent<TextMeshProUGUI>().fontSize = 20f;
+            ToggleImage textToggle = infoText.AddComponent<ToggleImage>();
             // On the always-active canvas, so it has started before the first visit sets its text.
-            DynamicTextBox textBox = Add<DynamicTextBox>(canvas);
+            DynamicTextBox textBox = canvas.AddComponent<DynamicTextBox>();
             textBox.TextBox = infoBox;
             textBox.InfoTextObject = infoText;
             Hover(Button("ToggleInfo", visitUi, boxToggle.ToggleImageComponent, textToggle.ToggleTextMeshProUGUIComponent), menu);
@@ -216,11 +216,11 @@ namespace Example
                 () => switchCams.toggleCamToSwitchTo(false), () => visitPanel.SetActive(false), () => visitBack.SetActive(false),
                 () => visitFront.SetActive(false)).gameObject;
 
-            Image filter = Add<Image>(Ui("CameraFilter", canvas));
+            Image filter = Ui("CameraFilter", canvas).AddComponent<Image>();
             filter.color = new Color(0.2f, 0.3f, 0.6f, 0f);
             ghostVision.cameraFilter = filter.gameObject;
 
-            ObjectiveMenu objectives = Add<ObjectiveMenu>(Obj("ObjectiveMenu", null));
+            ObjectiveMenu objectives = Obj("ObjectiveMenu", null).AddComponent<ObjectiveMenu>();
             objectives.menu = Ui("ObjectiveMenuPanel", canvas, false);
             objectives.map = Ui("Big Map", canvas, false);
             objectives.minimap = minimapPanel.transform.Find("Minimap Image").gameObject;
@@ -234,8 +234,8 @@ namespace Example
         internal static SceneLoader Loader()
         {
             GameObject canvas = Ui("LoadCanvas", null);
-            Add<RawImage>(Ui("Overlay", canvas)).color = new Color(0f, 0f, 0f, 0f);
-            SceneLoader loader = Add<SceneLoader>(canvas);
+            Ui("Overlay", canvas).AddComponent<RawImage>().color = new Color(0f, 0f, 0f, 0f);
+            SceneLoader loader = canvas.AddComponent<SceneLoader>();
             loader.backInTimeSprite = Art<Sprite>("back in time");
             loader.forwardInTimeSprite = Art<Sprite>("forward in time");
             Mesh("Present Walls", Obj("Meshes_cur_day", null), Material("Present Stone", 1f));
@@ -256,10 +256,10 @@ namespace Example
             go.tag = "Player";
             GameObject eye = Obj("PlayerCamera", go, 0f, 0.8f, 0f);
             eye.tag = "MainCamera";
-            Camera camera = Add<Camera>(eye);
+            Camera camera = eye.AddComponent<Camera>();
             camera.depth = 1f;
-            Add<PlayerCamera>(eye);
-            FirstPersonController player = Add<FirstPersonController>(go);
+            eye.AddComponent<PlayerCamera>();
+            FirstPersonController player = go.AddComponent<FirstPersonController>();
             player.PlayerCamera = camera;
             Set(player, "m_WalkSpeed", 5f);
             Set(player, "m_RunSpeed", 10f);
@@ -295,9 +295,9 @@ namespace Example
             GameObject menuCamera = Obj("Menu Camera", center, 0f, 15f, -30f);
             menuCamera.transform.localRotation = Quaternion.Euler(20f, 0f, 0f);
             GameObject canvas = Ui("GameCanvas", Ui("UI", null));
-            MainMenu menu = Add<MainMenu>(canvas);
+            MainMenu menu = canvas.AddComponent<MainMenu>();
             menu.IsGovernorsRoom = governorsRoom;
-            menu.mainMenuCamera = Add<Camera>(menuCamera);
+            menu.mainMenuCamera = menuCamera.AddComponent<Camera>();
             menu.mainMenuCamera.depth = 5f;
             GameObject menuParent = Ui("Menu", canvas);
             GameObject panel = Ui("Panel", menuParent);
@@ -326,7 +326,7 @@ namespace Example
         /// </summary>
         static void Hover(Button button, MainMenu menu)
         {
-            EventTrigger hover = Add<EventTrigger>(button.gameObject);
+            EventTrigger hover = button.gameObject.AddComponent<EventTrigger>();
             hover.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerEnter });
             hover.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerExit });
             hover.triggers[0].callback.AddListener(() => menu.SetHoveringOverButton(true));
@@ -337,8 +337,8 @@ namespace Example
         {
             GameObject go = Obj(name, null, 0f, height, 0f);
             go.transform.localRotation = Quaternion.Euler(90f, 0f, 0f);
-            Add<Camera>(go).depth = -10f;
-            Scripts_MapFollowScript map = Add<Scripts_MapFollowScript>(go);
+            go.AddComponent<Camera>().depth = -10f;
+            Scripts_MapFollowScript map = go.AddComponent<Scripts_MapFollowScript>();
             map.player = player;
             map.trackerArrow = tracker;
             map.isMainMap = isMainMap;
@@ -351,7 +351,7 @@ namespace Example
         {
             GameObject go = Obj("Floor " + floor + " Trigger", null, 0f, 1f, z);
             Box(go, 6f, 2f, 1f, true);
-            Scripts_SwitchMinimap trigger = Add<Scripts_SwitchMinimap>(go);
+            Scripts_SwitchMinimap trigger = go.AddComponent<Scripts_SwitchMinimap>();
             trigger.mapCam = minimap.gameObject;
             trigger.mainMapCam = bigMap.gameObject;
             trigger.toFloor = floor;
@@ -363,7 +363,7 @@ namespace Example
         {
             GameObject go = Obj(name, null, 0f, 2f, z);
             Box(go, 10f, 8f, depth, true);
-            ZoneEntered zone = Add<ZoneEntered>(go);
+            ZoneEntered zone = go.AddComponent<ZoneEntered>();
             zone.zoneName = name;
             zone.zoneDisplayName = name;
         }
@@ -371,7 +371,7 @@ namespace Example
         static void ButtonFade(string name, float x, float alpha, bool willfade)
         {
             GameObject go = Mesh(name, null, Material(name, alpha), x, 1f, 28f).gameObject;
-            Scripts_ButtonFade fade = Add<Scripts_ButtonFade>(go);
+            Scripts_ButtonFade fade = go.AddComponent<Scripts_ButtonFade>();
             Set(fade, "objectToFade", go);
             Set(fade, "fadeSpeed", 0.02f);
             Set(fade, "willfade", willfade);
@@ -380,7 +380,7 @@ namespace Example
         static GameObject Ghost(string name, GameObject parent, Material shadow, float x)
         {
             GameObject ghost = Mesh(name, parent, shadow, x).gameObject;
-            ParticleSystem.EmissionModule emission = Add<ParticleSystem>(Obj("Particle System", ghost)).emission;
+            ParticleSystem.EmissionModule emission = Obj("Particle System", ghost).AddComponent<ParticleSystem>().emission;
             emission.enabled = false;
             return ghost;
         }
@@ -392,7 +392,7 @@ namespace Example
         static void ShadowFigure()
         {
             GameObject figure = Animated("Shadow Figure", 20f, -3f, true);
-            Checkpoint walker = Add<Checkpoint>(figure);
+            Checkpoint walker = figure.AddComponent<Checkpoint>();
             walker.rootLoc = figure;
             walker.animatorObject = figure;
             walker.materialObject = figure.transform.Find("Body").gameObject;
@@ -413,9 +413,9 @@ namespace Example
         static void Guide()
         {
             GameObject guide = Animated("Guide", -20f, 0f, false);
-            NavMeshAgent agent = Add<NavMeshAgent>(guide);
+            NavMeshAgent agent = guide.AddComponent<NavMeshAgent>();
             agent.speed = 2f;
-            MoveDestination mover = Add<MoveDestination>(guide);
+            MoveDestination mover = guide.AddComponent<MoveDestination>();
             mover.animatorObject = guide;
             mover.materialObject = guide.transform.Find("Body").gameObject;
             GameObject stops = Obj("Guide Checkpoints", null);
@@ -432,7 +432,7 @@ namespace Example
         static GameObject Animated(string name, float x, float z, bool rootMotion)
         {
             GameObject go = Obj(name, null, x, 0f, z);
-            Animator animator = Add<Animator>(go);
+            Animator animator = go.AddComponent<Animator>();
             animator.applyRootMotion = rootMotion;
             animator.runtimeAnimatorController = new RuntimeAnimatorController
             {
@@ -444,15 +444,15 @@ namespace Example
                     new AnimationClip { name = "Idle" },
                 },
             };
-            Add<AnimationManager>(go);
-            Add<ShadowPerson>(go).skinnedMesh = Mesh("Body", go, Material(name + " Shadow", 1f)).gameObject;
-            Add<ParticleSystem>(Obj("Particle System", go));
+            go.AddComponent<AnimationManager>();
+            go.AddComponent<ShadowPerson>().skinnedMesh = Mesh("Body", go, Material(name + " Shadow", 1f)).gameObject;
+            Obj("Particle System", go).AddComponent<ParticleSystem>();
             return go;
         }
 
         static GameObject Stop(string name, GameObject parent, float x, float z, int waitTime, string animation)
         {
-            CheckpointInfo info = Add<CheckpointInfo>(Obj(name, parent, x, 0f, z));
+            CheckpointInfo info = Obj(name, parent, x, 0f, z).AddComponent<CheckpointInfo>();
             info.nextCheckpoint = true;
             info.waitTime = waitTime;
             info.animationToPlay = animation;
@@ -463,7 +463,7 @@ namespace Example
         static GameObject TourCheckpoint(string name, GameObject parent, float x, float z, string present, string past, bool move)
         {
             GameObject go = Obj(name, parent, x, parent.transform.parent ? 0f : 3f, z);
-            TourCheckPointManager checkpoint = Add<TourCheckPointManager>(go);
+            TourCheckPointManager checkpoint = go.AddComponent<TourCheckPointManager>();
             checkpoint.presentDayAreaName = present;
             checkpoint.past1729AreaName = past;
             checkpoint.move = move;
@@ -473,10 +473,10 @@ namespace Example
         static Camera VisitCamera(string name, GameObject parent, float x, float z)
         {
             GameObject go = Obj(name, parent, x, 6f, z);
-            Camera camera = Add<Camera>(go);
+            Camera camera = go.AddComponent<Camera>();
             camera.enabled = false;
             camera.depth = 2f;
-            Add<ControlCam>(go).enabled = false;
+            go.AddComponent<ControlCam>().enabled = false;
             return camera;
         }
 

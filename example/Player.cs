@@ -139,7 +139,7 @@ namespace Example
 
         public static IEnumerable<T> Active<T>() where T : Component
         {
-            return Show.All().Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).Where(c => c);
+            return Engine.Hierarchy().Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).Where(c => c);
         }
     }
 }

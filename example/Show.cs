@@ -26,33 +26,11 @@ namespace Example
         }
 
         /// <summary>
-        /// Every object of the scene, inactive ones too, each root followed by its children.
-        /// </summary>
-        public static IEnumerable<GameObject> All()
-        {
-            return SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(Subtree);
-        }
-
-        static IEnumerable<GameObject> Subtree(GameObject go)
-        {
-            return new[] { go }.Concat(go.transform.Cast<Transform>().SelectMany(t => Subtree(t.gameObject)));
-        }
-
-        /// <summary>
         /// The first object whose name and parents' names end with the path, active or not.
         /// </summary>
         public static GameObject Find(string path)
         {
-            string[] parts = path.Split('/');
-            return All().FirstOrDefault(go =>
-            {
-                Transform t = go.transform;
-                for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
-                {
-                    if (t == null || t.name != parts[i]) return false;
-                }
-                return true;
-            });
+            return Engine.Hierarchy().FirstOrDefault(go => Engine.MatchesPath(go, path));
         }
 
         public static string Object(string path)
