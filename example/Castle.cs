@@ -78,13 +78,13 @@ namespace Example
             GameObject tracker = Obj("Tracker Arrow", null, 0f, 40f, 0f);
             Scripts_MapFollowScript minimap = MapCamera("Minimap Camera", 50f, false, player.gameObject, tracker);
             Scripts_MapFollowScript bigMap = MapCamera("Main Map Camera", 80f, true, player.gameObject, tracker);
-            Obj("Minimap Camera Menu", null, 0f, 60f, 0f).AddComponent<Camera>().depth = -10f;
+            Obj("Minimap Camera Menu", null, 0f, 60f, 0f).AddComponent<Camera>();
             Scripts_SwitchMinimap floor2 = FloorTrigger(2, 14f, minimap, bigMap, arrowObject);
             FloorTrigger(3, 34f, minimap, bigMap, arrowObject);
             FloorTrigger(1, 38f, minimap, bigMap, arrowObject);
 
-            Zone("Gate", 9f, 4f);
-            Zone("Courtyard", 20f, 6f);
+            Zone("Gate", "Entrance", 9f, 4f);
+            Zone("Courtyard", "Courtyard", 20f, 6f);
 
             // The lit zone with its description, its sign and two fading buttons.
             GameObject hall = Obj("Hall Zone", null, 0f, 2f, 28f);
@@ -120,11 +120,24 @@ namespace Example
             ShadowFigure();
             Guide();
 
-            // The tour camera and its checkpoints, in hierarchy order.
+            // The menu, then the visit cameras, the chapel's lerping toward its viewpoint. The menu's,
+            // the visit and the tour cameras are tagged MainCamera, so the menu's hover reaches the
+            // ControlCam of the one showing; built before the tour camera, the others come first.
+            MainMenu menu = Menu(loader, false, 10f);
+            GameObject visitCameras = Obj("VisitCameras", null);
+            Camera courtyardCamera = VisitCamera("Courtyard Camera", visitCameras, 0f, 12f);
+            Camera chapelCamera = VisitCamera("Chapel Camera", visitCameras, 10f, 30f);
+            CameraLerp lerp = chapelCamera.gameObject.AddComponent<CameraLerp>();
+            GameObject viewpoint = Obj("Chapel Viewpoint", null, 14f, 4f, 36f, 30f);
+
+            // The tour camera and its checkpoints, in hierarchy order. The zones know it by its
+            // trigger's tag.
             GameObject tourCamera = Obj("Tour Camera", null, 0f, 3f, 0f);
-            tourCamera.tag = "TourCamera";
-            tourCamera.AddComponent<Camera>().depth = 0f;
-            Box(tourCamera, 1f, 1f, 1f, true);
+            tourCamera.tag = "MainCamera";
+            tourCamera.AddComponent<Camera>();
+            GameObject tourTrigger = Obj("Tour Trigger", tourCamera);
+            tourTrigger.tag = "TourCamera";
+            Box(tourTrigger, 1f, 1f, 1f, true);
             tourCamera.AddComponent<Rigidbody>().isKinematic = true;
             tourCamera.AddComponent<ControlCam>().enabled = false;
             TourCameraManager tour = tourCamera.AddComponent<TourCameraManager>();
@@ -140,15 +153,7 @@ namespace Example
             TourCheckpoint("Courtyard Checkpoint", checkpoints, 0f, 20f, "Courtyard", "Captives' Courtyard", true);
             TourCheckpoint("Hall Checkpoint", checkpoints, 0f, 32f, "Governor's Hall", "", true);
 
-            // The visit cameras, the chapel's lerping toward its viewpoint.
-            GameObject visitCameras = Obj("VisitCameras", null);
-            Camera courtyardCamera = VisitCamera("Courtyard Camera", visitCameras, 0f, 12f);
-            Camera chapelCamera = VisitCamera("Chapel Camera", visitCameras, 10f, 30f);
-            CameraLerp lerp = chapelCamera.gameObject.AddComponent<CameraLerp>();
-            GameObject viewpoint = Obj("Chapel Viewpoint", null, 14f, 4f, 36f, 30f);
-
-            // The UI: the menu, the minimap, the tour's and the visit's controls.
-            MainMenu menu = Menu(loader, false, 10f);
+            // The UI: the menu's buttons, the minimap, the tour's and the visit's controls.
             Camera menuCamera = menu.mainMenuCamera;
             GameObject canvas = menu.gameObject;
             SwitchCams switchCams = canvas.AddComponent<SwitchCams>();
@@ -156,9 +161,11 @@ namespace Example
             switchCams.VisitCameras = visitCameras;
 
             Transform buttons = menu.transform.Find("Menu/Panel/Buttons");
-            GameObject visitPanel = menu.transform.Find("Menu/Visit Panel").gameObject;
-            GameObject visitBack = menu.transform.Find("Menu/Visit Background Panel").gameObject;
-            GameObject visitFront = menu.transform.Find("Menu/Visit Foreground Panel").gameObject;
+            GameObject menuParent = menu.transform.Find("Menu").gameObject;
+            GameObject visitPanel = Ui("Visit Panel", menuParent, false);
+            Ui("Buttons", visitPanel);
+            GameObject visitBack = Ui("Visit Background Panel", menuParent, false);
+            GameObject visitFront = Ui("Visit Foreground Panel", menuParent, false);
             Button("Visit", buttons.gameObject, () => visitPanel.SetActive(true), () => visitBack.SetActive(true), () => visitFront.SetActive(true));
             GameObject exploreButtons = menu.transform.Find("Menu/Explore Panel/Buttons").gameObject;
             Button("Tour", exploreButtons, () => menu.setTourVisible(false), tour.startVirtualTour);
@@ -257,7 +264,6 @@ namespace Example
             GameObject eye = Obj("PlayerCamera", go, 0f, 0.8f, 0f);
             eye.tag = "MainCamera";
             Camera camera = eye.AddComponent<Camera>();
-            camera.depth = 1f;
             eye.AddComponent<PlayerCamera>();
             FirstPersonController player = go.AddComponent<FirstPersonController>();
             player.PlayerCamera = camera;
@@ -287,18 +293,18 @@ namespace Example
 
         /// <summary>
         /// The menu camera under MenuCamCenter, and UI/GameCanvas with MainMenu, its Menu/Panel (Background, Buttons with Controls,
-        /// Instructions, Quit, Time and Explore), the hidden Explore panel with Walk, the hidden Visit panels and the Controls overlay.
+        /// Instructions, Quit, Time and Explore), the hidden Explore panel with Walk and the Controls overlay.
         /// </summary>
         internal static MainMenu Menu(SceneLoader loader, bool governorsRoom, float z)
         {
             GameObject center = Obj("MenuCamCenter", null, 0f, 0f, z);
             GameObject menuCamera = Obj("Menu Camera", center, 0f, 15f, -30f);
+            menuCamera.tag = "MainCamera";
             menuCamera.transform.localRotation = Quaternion.Euler(20f, 0f, 0f);
             GameObject canvas = Ui("GameCanvas", Ui("UI", null));
             MainMenu menu = canvas.AddComponent<MainMenu>();
             menu.IsGovernorsRoom = governorsRoom;
             menu.mainMenuCamera = menuCamera.AddComponent<Camera>();
-            menu.mainMenuCamera.depth = 5f;
             GameObject menuParent = Ui("Menu", canvas);
             GameObject panel = Ui("Panel", menuParent);
             Ui("Background", panel);
@@ -313,9 +319,6 @@ namespace Example
             GameObject explorePanel = Ui("Explore Panel", menuParent, false);
             Button("Explore", buttons, () => explorePanel.SetActive(true));
             Button("Walk", Ui("Buttons", explorePanel), () => menu.setVisible(false));
-            Ui("Buttons", Ui("Visit Panel", menuParent, false));
-            Ui("Visit Background Panel", menuParent, false);
-            Ui("Visit Foreground Panel", menuParent, false);
             Ui("Controls", menuParent);
             return menu;
         }
@@ -337,7 +340,7 @@ namespace Example
         {
             GameObject go = Obj(name, null, 0f, height, 0f);
             go.transform.localRotation = Quaternion.Euler(90f, 0f, 0f);
-            go.AddComponent<Camera>().depth = -10f;
+            go.AddComponent<Camera>();
             Scripts_MapFollowScript map = go.AddComponent<Scripts_MapFollowScript>();
             map.player = player;
             map.trackerArrow = tracker;
@@ -359,13 +362,13 @@ namespace Example
             return trigger;
         }
 
-        static void Zone(string name, float z, float depth)
+        static void Zone(string name, string displayName, float z, float depth)
         {
             GameObject go = Obj(name, null, 0f, 2f, z);
             Box(go, 10f, 8f, depth, true);
             ZoneEntered zone = go.AddComponent<ZoneEntered>();
             zone.zoneName = name;
-            zone.zoneDisplayName = name;
+            zone.zoneDisplayName = displayName;
         }
 
         static void ButtonFade(string name, float x, float alpha, bool willfade)
@@ -474,8 +477,8 @@ namespace Example
         {
             GameObject go = Obj(name, parent, x, 6f, z);
             Camera camera = go.AddComponent<Camera>();
+            go.tag = "MainCamera";
             camera.enabled = false;
-            camera.depth = 2f;
             go.AddComponent<ControlCam>().enabled = false;
             return camera;
         }

@@ -18,9 +18,9 @@ namespace Example
         public static string Player()
         {
             var text = new StringBuilder();
-            text.AppendFormat("scene {0}, time {1:F2}, cursor {2} {3}, main camera {4}, current camera {5}\n",
+            text.AppendFormat("scene {0}, time {1:F2}, cursor {2} {3}, main camera {4}\n",
                 SceneManager.GetActiveScene().buildIndex, Time.time, Cursor.lockState, Cursor.visible ? "visible" : "hidden",
-                Name(Camera.main), Name(Camera.current));
+                Name(Camera.main));
             foreach (string label in GUI.labels) text.AppendLine("label: " + label);
             return text.ToString();
         }

@@ -16,7 +16,7 @@ public class CameraLerp : MonoBehaviour
         {
             // Each frame moves a Time.deltaTime fraction of the remaining way, so motion eases in
             // and only approaches the target without landing on it.
-            this.transform.position = Vector3.Slerp(this.transform.position, targetToLerpTo.transform.position, Time.deltaTime);
+            this.transform.position = Vector3.Lerp(this.transform.position, targetToLerpTo.transform.position, Time.deltaTime);
             this.transform.rotation = Quaternion.Slerp(this.transform.rotation, targetToLerpTo.transform.rotation, Time.deltaTime);
         }
     }

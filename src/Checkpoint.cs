@@ -72,6 +72,7 @@ public class Checkpoint : MonoBehaviour
 
         Quaternion rot = rootLoc.transform.rotation;
         rot.Set(originalRot.x, rootLoc.transform.rotation.y, originalRot.z, rootLoc.transform.rotation.w);
+        rootLoc.transform.rotation = rot;
     
         if(!fading && currCheckpoint.GetComponent<CheckpointInfo>().fadeGhost)
         {

@@ -61,6 +61,7 @@ public class Door : MonoBehaviour
             yield return null;
         }
 
+        transform.localRotation = targ;
         interacting = false;
     }
 

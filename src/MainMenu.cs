@@ -145,12 +145,12 @@ public class MainMenu : MonoBehaviour
                         {
                             controls.SetActive(false);
                             // Restores whichever panel's buttons showControls hid.
-                            if (ExplorePanel.gameObject.activeSelf)
+                            if (ExplorePanel && ExplorePanel.gameObject.activeSelf)
                             {
                                 exploreButtons.SetActive(true);
                             }
 
-                            if (VisitPanel.gameObject.activeSelf)
+                            if (VisitPanel && VisitPanel.gameObject.activeSelf)
                             {
                                 VisitBackgroundPanel.SetActive(true);
                                 VisitForegroundPanel.SetActive(true);
@@ -172,12 +172,12 @@ public class MainMenu : MonoBehaviour
                         if (!justShowedControls)
                         {
                             controls.SetActive(false);
-                            if (ExplorePanel.gameObject.activeSelf)
+                            if (ExplorePanel && ExplorePanel.gameObject.activeSelf)
                             {
                                 exploreButtons.SetActive(true);
                             }
 
-                            if (VisitPanel.gameObject.activeSelf)
+                            if (VisitPanel && VisitPanel.gameObject.activeSelf)
                             {
                                 VisitBackgroundPanel.SetActive(true);
                                 VisitForegroundPanel.SetActive(true);
@@ -221,25 +221,31 @@ public class MainMenu : MonoBehaviour
             if (Input.GetButtonDown("MiniMapToggle"))
             {
                 // Each object is flipped on its own, so they only stay in step if they start in
-                // the same state.
-                zoneScroll.SetActive(!zoneScroll.activeSelf);
-                minimapCam.SetActive(!minimapCam.activeSelf);
+                // the same state. Either may be missing, as in setVisible.
+                if (zoneScroll)
+                {
+                    zoneScroll.SetActive(!zoneScroll.activeSelf);
+                }
+                if (minimapCam)
+                {
+                    minimapCam.SetActive(!minimapCam.activeSelf);
+                }
             }
         }
 
         justShowedInstructions = false;
         justShowedControls = false;
 
-        // Forwards the hover flag every frame to the current camera's ControlCam, when it has one.
-        if (Camera.current != null && Camera.current.GetComponent<ControlCam>() != null)
+        // Forwards the hover flag every frame to the main camera's ControlCam, when it has one.
+        if (Camera.main != null && Camera.main.GetComponent<ControlCam>() != null)
         {
             if (HoveringOverButton)
             {
-                Camera.current.GetComponent<ControlCam>().SetHoveringOverButton(true);
+                Camera.main.GetComponent<ControlCam>().SetHoveringOverButton(true);
             }
             else
             {
-                Camera.current.GetComponent<ControlCam>().SetHoveringOverButton(false);
+                Camera.main.GetComponent<ControlCam>().SetHoveringOverButton(false);
             }
         }
     }
@@ -256,12 +262,12 @@ public class MainMenu : MonoBehaviour
     {
         controls.SetActive(true);
 
-        if (ExplorePanel.gameObject.activeSelf)
+        if (ExplorePanel && ExplorePanel.gameObject.activeSelf)
         {
             exploreButtons.SetActive(false);
         }
 
-        if (VisitPanel.gameObject.activeSelf)
+        if (VisitPanel && VisitPanel.gameObject.activeSelf)
         {
             VisitBackgroundPanel.SetActive(false);
             VisitForegroundPanel.SetActive(false);

@@ -12,6 +12,7 @@ public class MoveDestination : MonoBehaviour
 {
     public Transform[] checkpoints;
     public int destPoint;
+    int targetPoint;
     public float breakTime;
     public GameObject animatorObject;
     public float rotSpeed = 10;
@@ -36,7 +37,7 @@ public class MoveDestination : MonoBehaviour
         }
 
         GoToNextPoint();
-        breakTime = checkpoints[destPoint].GetComponent<CheckpointInfo>().waitTime;
+        breakTime = checkpoints[targetPoint].GetComponent<CheckpointInfo>().waitTime;
     }
 
     void Update()
@@ -45,12 +46,12 @@ public class MoveDestination : MonoBehaviour
         // 0.5 units.
         if (!onBreak && agent.hasPath && agent.remainingDistance <= 0.5f)
         {
-            if (checkpoints[destPoint].GetComponent<CheckpointInfo>().waitTime > 0)
+            if (checkpoints[targetPoint].GetComponent<CheckpointInfo>().waitTime > 0)
             {
                 // onBreak keeps this branch from firing again every frame during the wait.
                 agent.isStopped = true;
                 onBreak = true;
-                breakTime = checkpoints[destPoint].GetComponent<CheckpointInfo>().waitTime;
+                breakTime = checkpoints[targetPoint].GetComponent<CheckpointInfo>().waitTime;
 
                 setIdleAnimation();
 
@@ -75,7 +76,7 @@ public class MoveDestination : MonoBehaviour
             transform.rotation = Quaternion.Slerp(transform.rotation, lookRot, Time.deltaTime * rotSpeed);
         }
 
-        if (!fading && !onBreak && checkpoints[destPoint].GetComponent<CheckpointInfo>().fadeGhost)
+        if (!fading && !onBreak && checkpoints[targetPoint].GetComponent<CheckpointInfo>().fadeGhost)
         {
             fading = true;
             // The fade works on its own copy of the material.
@@ -92,8 +93,9 @@ public class MoveDestination : MonoBehaviour
             return;
         }
 
-        // destPoint advances after the destination is set, so elsewhere it names the checkpoint
-        // after the current target.
+        // destPoint advances after the destination is set, so it names the checkpoint after the
+        // current target, targetPoint.
+        targetPoint = destPoint;
         agent.destination = checkpoints[destPoint].position;
 
         if (!randomizeCheckpoints)
@@ -119,11 +121,11 @@ public class MoveDestination : MonoBehaviour
     }
     void setIdleAnimation()
     {
-        animatorObject.GetComponent<AnimationManager>().switchAnimation(checkpoints[destPoint].GetComponent<CheckpointInfo>().idleAnimationToPlay);
+        animatorObject.GetComponent<AnimationManager>().switchAnimation(checkpoints[targetPoint].GetComponent<CheckpointInfo>().idleAnimationToPlay);
     }
     void setDynamicAnimation()
     {
-        animatorObject.GetComponent<AnimationManager>().switchAnimation(checkpoints[destPoint].GetComponent<CheckpointInfo>().animationToPlay);
+        animatorObject.GetComponent<AnimationManager>().switchAnimation(checkpoints[targetPoint].GetComponent<CheckpointInfo>().animationToPlay);
     }
     /// <summary>
     /// Alpha falls linearly from 1 to 0 over fadeTime; with 6 seconds, alpha is 0.5 after 3

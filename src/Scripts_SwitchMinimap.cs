@@ -48,13 +48,13 @@ public class Scripts_SwitchMinimap : MonoBehaviour
                 mapCam.GetComponent<Scripts_MapFollowScript>().switchMap(toFloor);
                 mainMapCam.GetComponent<Scripts_MapFollowScript>().switchMap(toFloor);
 
+                Debug.Log("Currently on floor " + toFloor);
+                // Keeps the arrow's floor and the button counter in step with this trigger, so the
+                // next step starts from here.
+                objectiveArrow.GetComponent<ObjectiveArrow>().currentFloor = toFloor;
+                objectiveArrow.GetComponent<ObjectiveArrow>().findNextWaypoint();
+                mapToSwitch = toFloor;
             }
-            Debug.Log("Currently on floor " + toFloor);
-            // Keeps the arrow's floor and the button counter in step with this trigger, so the
-            // next step starts from here.
-            objectiveArrow.GetComponent<ObjectiveArrow>().currentFloor = toFloor;
-            objectiveArrow.GetComponent<ObjectiveArrow>().findNextWaypoint();
-            mapToSwitch = toFloor;
         }
 
     }

@@ -60,6 +60,7 @@ public class Scripts_ZoneEntered : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
+        if (other.tag != "Player") return;
         StopCoroutine("FadeOut");
         if (roomLight)
         {

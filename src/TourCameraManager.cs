@@ -229,6 +229,10 @@ public class TourCameraManager : MonoBehaviour {
     public void startVirtualTour()
     {
         startTour = true;
+        // The leg is timed from the press, from wherever the camera stands.
+        lerpStartPos = tourCamera.transform.position;
+        startTime = Time.time;
+        journeyLength = Vector3.Distance(lerpStartPos, tourCheckpoints[currCheckpoint].transform.position);
     }
 
     IEnumerator fadeInAreaPanel()
@@ -286,6 +290,10 @@ public class TourCameraManager : MonoBehaviour {
         if (tourPaused == false)
         {
             correctTourCamera = true;
+            // The leg goes on from where the pause left the camera, so paused time is no progress.
+            lerpStartPos = tourCamera.transform.position;
+            startTime = Time.time;
+            journeyLength = Vector3.Distance(lerpStartPos, tourCheckpoints[currCheckpoint].transform.position);
             pauseTourButton.GetComponent<Image>().sprite = pauseImage;
         }
         else

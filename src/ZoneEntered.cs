@@ -28,6 +28,10 @@ public class ZoneEntered : MonoBehaviour {
     private static float InformationTimer;
     private static float fadeImageTimer;
     private static float fadeTextTimer;
+    /// <summary>
+    /// The zone that last showed its text; only it drives the shared timers.
+    /// </summary>
+    private static ZoneEntered panelZone;
 
     //gameobject references
     private ZoneScroll scroll;
@@ -50,7 +54,7 @@ public class ZoneEntered : MonoBehaviour {
 
     private void Update()
     {
-        if (CanControlImagePanel)
+        if (CanControlImagePanel && panelZone == this)
         {
             //variables used for fading
             if (InformationTimer > 0)
@@ -119,18 +123,20 @@ public class ZoneEntered : MonoBehaviour {
                         TextToFade = textObject.GetComponent<TextMeshProUGUI>();
                         fadeImageTimer = DefaultFadeImageTimer;
                         fadeTextTimer = DefaultFadeTextTimer;
-                        // Each new zone restarts all three timers, cutting short any fade from the
-                        // previous zone.
+                        // Each new zone restarts all three timers and takes them over, cutting short
+                        // any fade from the previous zone.
                         InformationTimer = DefaultInformationTimer;
                         Debug.Log("PrevTextZone: " + prevTextZone + "ZoneDisplayName: " + zoneDisplayName.ToUpper() + "_INFO");
                         Debug.Log(infoText);
                         CanControlImagePanel = true;
+                        panelZone = this;
                         prevTextZone = zoneDisplayName.ToUpper();
                     }
                     else
                     {
-                        // Re-entering the last zone shown stops this zone from driving the fade.
-                        CanControlImagePanel = false;
+                        // Re-entering the last zone shown does not restart its text; the zone that
+                        // showed it goes on driving the fade.
+                        CanControlImagePanel = panelZone == this;
                     }
                 }
             }

@@ -10,27 +10,13 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float depth { get; set; }
 
         /// <summary>
         /// The first enabled camera on an active object tagged MainCamera.
         /// </summary>
         public static Camera main
         {
-            get { return Cameras().FirstOrDefault(c => c.tag == "MainCamera"); }
-        }
-
-        /// <summary>
-        /// The enabled camera on an active object that draws last: the highest depth.
-        /// </summary>
-        public static Camera current
-        {
-            get { return Cameras().OrderBy(c => c.depth).LastOrDefault(); }
-        }
-
-        static IEnumerable<Camera> Cameras()
-        {
-            return Engine.Hierarchy().Select(g => g.GetComponent<Camera>()).Where(c => c && c.isActiveAndEnabled);
+            get { return Engine.Hierarchy().Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.isActiveAndEnabled && c.tag == "MainCamera"); }
         }
 
         /// <summary>

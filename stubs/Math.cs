@@ -120,17 +120,6 @@ namespace UnityEngine
             return Turn(current / from, target / to, maxRadiansDelta / angle) * length;
         }
 
-        /// <summary>
-        /// Interpolates direction by angle and length linearly.
-        /// </summary>
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float from = a.magnitude, to = b.magnitude;
-            if (from < 1e-5f || to < 1e-5f) return Lerp(a, b, t);
-            return Turn(a / from, b / to, t) * (from + (to - from) * t);
-        }
-
         static Vector3 Turn(Vector3 from, Vector3 to, float t)
         {
             float dot = Mathf.Clamp(Dot(from, to), -1f, 1f);

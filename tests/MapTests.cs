@@ -42,6 +42,9 @@ namespace Tests
         {
             Run("click Explore", "click Walk", "down W", "wait 3", "up W", "down S", "wait 1", "up S");
             Assert.Single(Regex.Matches(Output, "Currently on floor 2"));
+            Find("Crate").transform.position = Position("Floor 3 Trigger");
+            Run("wait 0.1");
+            Assert.Equal(2, Get<ObjectiveArrow>("Objective Arrow").currentFloor);
             Run("click FloorUp");
             Assert.Equal(3, Minimap.currentFloor());
             Run("click FloorUp");

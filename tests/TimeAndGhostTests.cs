@@ -123,17 +123,19 @@ namespace Tests
             Animator animator = Get<Animator>("Guide");
             Run("wait 1");
             Assert.True(agent.destination == Position("Guide Stop 1"));
-            Until(() => agent.isStopped, 2f);
+            Until(() => agent.isStopped, 4f);
+            Assert.True(agent.destination == Position("Guide Stop 2"));
             Assert.Equal("Idle", animator.state);
             Run("wait 1.9");
             Assert.True(agent.isStopped);
             Run("wait 0.2");
             Assert.False(agent.isStopped);
             Assert.Equal("Walk", animator.state);
-            Assert.True(agent.destination == Position("Guide Stop 2"));
+            Assert.True(agent.destination == Position("Guide Stop 3"));
 
             Renderer body = Get<Renderer>("Guide/Body");
             Until(() => body.material.name.EndsWith("(Clone)"), 3f);
+            Assert.True(agent.destination == Position("Guide Stop 4"));
             Run("wait 3");
             Assert.InRange(body.material.color.a, 0.45f, 0.55f);
             Run("wait 3.1");

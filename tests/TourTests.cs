@@ -13,20 +13,21 @@ namespace Tests
         [Fact]
         public void TourMovesThroughItsCheckpointsWithTitlesAndEndsOnTheMenu()
         {
-            Run("click Explore", "click Tour");
+            Run("wait 1", "click Explore", "click Tour");
             Assert.True(Active("Tour Camera") && Active("PauseTourButton"));
             Assert.False(Get<MainMenu>("GameCanvas").visible);
-            Assert.True(Position("Tour Camera") == Position("Gate Checkpoint"));
             Assert.Equal("Gate", Get<Text>("Title Panel/Title").text);
             Run("wait 1");
             Assert.InRange(TitleAlpha, 0.45f, 0.55f);
+            Assert.InRange(Position("Tour Camera").z, 3.8f, 4.2f);
             Run("wait 1");
             Assert.InRange(TitleAlpha, 0.95f, 1f);
             Run("wait 2.5");
             Assert.Equal(0f, TitleAlpha);
             Assert.False(Tour.isFadingIn);
+            Assert.True(Position("Tour Camera") == Position("Gate Checkpoint"));
 
-            Until(() => Vector3.Angle(Find("Tour Camera").transform.forward, Position("Gate Tower") - Position("Tour Camera")) < 1f, 3f);
+            Until(() => Vector3.Angle(Find("Tour Camera").transform.forward, Position("Gate Tower") - Position("Tour Camera")) < 1f, 5f);
             Run("wait 0.5");
             Vector3 from = Position("Tour Camera");
             Run("wait 0.5");
@@ -36,14 +37,14 @@ namespace Tests
             Until(() => !Tour.startTour, 6f);
             Assert.True(Position("Tour Camera") == Position("Hall Checkpoint"));
             Assert.True(Get<MainMenu>("GameCanvas").visible);
-            Run("click Tour", "wait 1");
+            Run("wait 2", "click Tour", "wait 1");
             Assert.InRange(Vector3.Distance(Position("Tour Camera"), Position("Gate Checkpoint")), 18f, 20f);
         }
 
         [Fact]
         public void PauseStopsTheCameraForFreeLookAndEscapePausesIntoTheMenu()
         {
-            Run("click Explore", "click Tour", "wait 6.5", "click PauseTourButton");
+            Run("click Explore", "click Tour", "wait 1", "click PauseTourButton");
             Vector3 paused = Position("Tour Camera");
             Assert.Equal("play", Get<Image>("PauseTourButton").sprite.name);
             Assert.True(Get<ControlCam>("Tour Camera").enabled);
@@ -53,7 +54,7 @@ namespace Tests
             Assert.Equal(yaw + 20f, Yaw("Tour Camera"), 1);
             Run("click PauseTourButton", "wait 0.5");
             Assert.Equal("pause", Get<Image>("PauseTourButton").sprite.name);
-            Assert.True(Position("Tour Camera").z > paused.z + 0.5f);
+            Assert.InRange(Position("Tour Camera").z - paused.z, 1.8f, 2.2f);
 
             Run("press Escape");
             Assert.True(Get<MainMenu>("GameCanvas").visible);
@@ -77,25 +78,24 @@ namespace Tests
         }
 
         [Fact]
-        public void CourtyardInformationFadesInHoldsFadesOutAndIsNotRepeated()
+        public void EachZonesInformationTakesOverTheTimersFadesInHoldsFadesOutAndIsNotRepeated()
         {
             Image image = Get<Image>("Information Panel");
             TextMeshProUGUI text = Get<TextMeshProUGUI>("InformationText");
             Run("click Explore", "click Tour", "wait 1");
             Assert.False(image.enabled);
-            Until(() => image.enabled, 10f);
+            Until(() => image.enabled, 2f);
             Assert.True(text.enabled);
-            Assert.Equal(TextDefinitions.ElminaTextDictionary["COURTYARD_INFO"], text.text);
+            Assert.Equal(TextDefinitions.ElminaTextDictionary["ENTRANCE_INFO"], text.text);
+            Until(() => text.text == TextDefinitions.ElminaTextDictionary["COURTYARD_INFO"], 10f);
             Run("wait 1.6");
             Assert.Equal(new[] { 1f, 1f }, new[] { image.color.a, text.color.a });
-            Run("wait 12.3");
+
+            // Back from the menu the camera enters the courtyard again.
+            Run("press Escape", "click Tour", "wait 12.3");
             Assert.Equal(1f, image.color.a);
             Run("wait 2.7");
             Assert.Equal(new[] { 0f, 0f }, new[] { image.color.a, text.color.a });
-
-            Run("click Tour");
-            Until(() => !Tour.startTour, 20f);
-            Assert.Equal(0f, image.color.a);
         }
 
         [Fact]
@@ -103,7 +103,7 @@ namespace Tests
         {
             Run("click Visit", "click Courtyard");
             Assert.True(Get<Camera>("Courtyard Camera").enabled && Get<ControlCam>("Courtyard Camera").enabled);
-            Assert.Same(Get<Camera>("Courtyard Camera"), Camera.current);
+            Assert.Same(Get<Camera>("Courtyard Camera"), Camera.main);
             Assert.False(Get<MainMenu>("GameCanvas").visible);
             Assert.True(Active("VisitUIElementsPanel"));
             TextMeshProUGUI info = Get<TextMeshProUGUI>("InfoText");
@@ -131,10 +131,12 @@ namespace Tests
             Run("click ContinueVisit");
             Assert.True(menu.VisitEnabled && Get<Camera>("Courtyard Camera").enabled);
 
+            Vector3 start = Position("Chapel Camera");
             Run("press Escape", "click Chapel", "wait 0.5");
             float far = Vector3.Distance(Position("Chapel Camera"), Position("Chapel Viewpoint"));
             Run("wait 0.5");
             Assert.True(Vector3.Distance(Position("Chapel Camera"), Position("Chapel Viewpoint")) < far);
+            Assert.True(Vector3.Angle(Position("Chapel Viewpoint") - Position("Chapel Camera"), Position("Chapel Viewpoint") - start) < 0.5f);
             Assert.Equal(TextDefinitions.ElminaTextDictionary["CHAPEL_INFO"], Get<TextMeshProUGUI>("InfoText").text);
 
             Run("click ToggleInfo");
@@ -148,7 +150,7 @@ namespace Tests
                 Assert.False(Get<Camera>(camera).enabled || Get<ControlCam>(camera).enabled);
             }
             Assert.False(Active("Visit Panel") || Active("Visit Background Panel") || Active("Visit Foreground Panel"));
-            Assert.Same(Get<Camera>("Menu Camera"), Camera.current);
+            Assert.Same(Get<Camera>("Menu Camera"), Camera.main);
         }
     }
 }

@@ -144,9 +144,9 @@ namespace Tests
             Run("wait 1.2");
             Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
 
-            Run("wait 0.3", "press Escape");
-            Assert.True(Get<MainMenu>("GameCanvas").visible);
-            Run("click Explore", "click Walk");
+            Run("wait 0.3", "press MiniMapToggle", "press Escape", "click Controls");
+            Assert.True(Get<MainMenu>("GameCanvas").visible && Active("Menu/Controls"));
+            Run("press Escape", "click Explore", "click Walk");
             Assert.True(Active("Player"));
             Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
             Assert.False(Cursor.visible);
