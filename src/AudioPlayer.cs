@@ -29,8 +29,7 @@ public class AudioPlayer : MonoBehaviour
     public void PlaySoundAtIndex(int idx)
     {
         m_audioSource.clip = m_arrClips[idx];
-        float temp = Random.Range(lowPitchRange, highPitchRange);
-        m_audioSource.pitch = temp;
+        m_audioSource.pitch = Random.Range(lowPitchRange, highPitchRange);
         m_audioSource.Play();
         
     }

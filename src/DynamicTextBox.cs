@@ -59,7 +59,7 @@ public class DynamicTextBox : MonoBehaviour
             // in place.
             if(TextDefinitions.ElminaTextDictionary.ContainsKey(zoneDisplayName.ToUpper()+"_INFO")){
                 string text = TextDefinitions.ElminaTextDictionary[zoneDisplayName.ToUpper() + "_INFO"];
-                InfoText.GetComponent<TextMeshProUGUI>().SetText(text);
+                InfoText.SetText(text);
                 InfoText.ForceMeshUpdate(true);
                 // Clearing the flag forces the next resize even when the new text equals the old
                 // one.

@@ -42,8 +42,7 @@ public class ObjectiveArrow : MonoBehaviour
 
                 // Viewport point 0.5, 0.85 is horizontally centred and 85% up the screen, 1.5
                 // units in front of the camera.
-                Vector3 mam = playerCamera.ViewportToWorldPoint(new Vector3(0.5f, 0.85f, 1.5f));
-                transform.position = mam;
+                transform.position = playerCamera.ViewportToWorldPoint(new Vector3(0.5f, 0.85f, 1.5f));
 
             }
 
