@@ -51,10 +51,10 @@ public class Scripts_MapFollowScript : MonoBehaviour
         arrowPosition.z = player.transform.position.z;
         trackerArrow.transform.position = arrowPosition;
         // Only the player's heading carries over; x and z rotation are fixed at -180 and 0.
-        arrowPosition = player.transform.eulerAngles;
-        arrowPosition.x = -180;
-        arrowPosition.z = 0;
-        trackerArrow.transform.eulerAngles = arrowPosition;
+        Vector3 arrowRotation = player.transform.eulerAngles;
+        arrowRotation.x = -180;
+        arrowRotation.z = 0;
+        trackerArrow.transform.eulerAngles = arrowRotation;
 
 
         

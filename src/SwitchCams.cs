@@ -50,10 +50,10 @@ public class SwitchCams : MonoBehaviour {
     /// <summary>
     /// Toggle the given camera to switch too.
     /// </summary>
-    /// <param name="boo">Whether the camera is on or off.</param>
-    public void toggleCamToSwitchTo(bool boo) {
+    /// <param name="enable">Whether the camera is on or off.</param>
+    public void toggleCamToSwitchTo(bool enable) {
         // Only the Camera component changes; the object's active state is untouched.
-        camToSwitchTo.enabled = boo;
+        camToSwitchTo.enabled = enable;
     }
 
     public void DisableVisitCameras()

@@ -269,9 +269,9 @@ public class TourCameraManager : MonoBehaviour {
         yield return null;
     }
 
-    public void setTimePeriod(string m_timePeriod)
+    public void setTimePeriod(string newTimePeriod)
     {
-        timePeriod = m_timePeriod;
+        timePeriod = newTimePeriod;
     }
 
     // ------------------------------------------------------
